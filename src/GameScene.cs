@@ -110,6 +110,7 @@ public class GameScene : SceneClass {
         Singleton<GameManager>.Instance.soundManager.PlayBGM("Sounds/ingame");
 
         languageManager = Singleton<GameManager>.Instance.languageManager;
+        languageManager.OnChangeLanguage += OnLanguageChanged;
         userInfo = Singleton<GameManager>.Instance.userInfo;
 
         // Offline play discards the stored profile, which forces the default tables and a default
