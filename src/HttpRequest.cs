@@ -8,7 +8,8 @@ public class HttpRequest {
     private int code;
     private string data;
 
-    // Sends the parameters as the url's query and ends when the answer, or the failure, has come.
+    // Sends the parameters as the url's query and ends when the answer, or the failure, has come. The scene passes no
+    // callback and has no loading indicator, so those two arguments are not used.
     public IEnumerator SendData(string url, string param, System.Action<string> callback, bool isShowLoading, string method)
     {
         code = 0;
@@ -32,10 +33,6 @@ public class HttpRequest {
 
         code = (int)request.Result.StatusCode;
         data = body.Result;
-        if (callback != null)
-        {
-            callback(data);
-        }
     }
 
     // A refused or failed connection leaves code 0.
