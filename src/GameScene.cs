@@ -187,12 +187,12 @@ public class GameScene : SceneClass {
 
         if (userInfo["gender"].AsInt == 0)
         {
-            imgChar.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName = "girl_f_1";
+            imgChar.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName = "boy_f_1";
             imgCharOutside.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName = "boy_b_1";
         }
         else
         {
-            imgChar.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName = "boy_f_1";
+            imgChar.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName = "girl_f_1";
             imgCharOutside.GetComponent<Spine.Unity.SkeletonAnimation>().AnimationName = "boy_b_1";
         }
 
@@ -405,7 +405,8 @@ public class GameScene : SceneClass {
             return;
         }
 
-        if (!isGameReady)
+        // The rinse (step 10) lets the timer run but takes no strokes.
+        if (!isGameReady || curStep >= 10)
         {
             return;
         }
@@ -1042,7 +1043,7 @@ public class GameScene : SceneClass {
                 soundManager.PlaySFX("Sounds/ment_" + Singleton<GameManager>.Instance.lang + "/7");
 
                 // Lets the timer run during the rinse so Update can advance to the result step;
-                // AddBrushCount still accepts strokes here.
+                // AddBrushCount ignores strokes here.
                 isGameReady = true;
 
                 if (userInfo["gender"].AsInt == 0)

@@ -79,6 +79,21 @@ public class SessionTests
         Assert.Equal(11, Removed(host));
     }
 
+    [Fact]
+    public void RinseTakesNoStrokes()
+    {
+        Host host = new Host("--age", "4");
+        host.Run("wait 4.2");
+        for (int i = 0; i < 10; i++)
+        {
+            host.Run("key A");
+        }
+        Assert.Contains("step 10 |", host.Run("wait 133"));
+        string printed = Play.Printed(host, "key A", "key A", "key A", "key A", "key A", "wait 2");
+        Assert.DoesNotContain("get_s", printed);
+        Assert.Contains("stars 1 |", host.State());
+    }
+
     private static int Removed(Host host)
     {
         int removed = 0;
