@@ -130,21 +130,21 @@ public class GameScene : SceneClass {
 
             // An age of 0, 1-2, or a missing age falls to the final else and uses the 3-4 tables,
             // the same as having no user at all.
-            if (int.Parse(userInfo["age"].Value.ToString()) >= 3 && int.Parse(userInfo["age"].Value.ToString()) <= 4)
+            if (int.Parse(userInfo["age"].Value) >= 3 && int.Parse(userInfo["age"].Value) <= 4)
             {
                 stepTimer = stepTimer3_4;
                 stepScore.Add(step1Score3_4);
                 stepScore.Add(step2Score3_4);
                 stepScore.Add(step3Score3_4);
             }
-            else if (int.Parse(userInfo["age"].Value.ToString()) >= 5 && int.Parse(userInfo["age"].Value.ToString()) <= 7)
+            else if (int.Parse(userInfo["age"].Value) >= 5 && int.Parse(userInfo["age"].Value) <= 7)
             {
                 stepTimer = stepTimer5_7;
                 stepScore.Add(step1Score5_7);
                 stepScore.Add(step2Score5_7);
                 stepScore.Add(step3Score5_7);
             }
-            else if (int.Parse(userInfo["age"].Value.ToString()) >= 8)
+            else if (int.Parse(userInfo["age"].Value) >= 8)
             {
                 stepTimer = stepTimer8;
                 stepScore.Add(step1Score8);
