@@ -580,8 +580,8 @@ public class GameScene : SceneClass {
             // trGrid is null for any step outside 1..9, and this line would then throw.
             obj.transform.parent = trGrid.transform;
 
-            float num = UnityEngine.Random.Range(0.5f, 1); //세균 크기 차등
-            obj.transform.localScale = new Vector3(num, num, 1);
+            float scale = UnityEngine.Random.Range(0.5f, 1); //세균 크기 차등
+            obj.transform.localScale = new Vector3(scale, scale, 1);
 
             // Splits the x range into count equal slices and puts one cell in each, so cells
             // spread across the area instead of clustering. Example: case 1 runs 400 to -400 over
@@ -600,8 +600,8 @@ public class GameScene : SceneClass {
             GameObject obj = MakeCell();
             obj.transform.parent = trGrid.transform;
 
-            float num = UnityEngine.Random.Range(0.5f, 1);
-            obj.transform.localScale = new Vector3(num, num, 1);
+            float scale = UnityEngine.Random.Range(0.5f, 1);
+            obj.transform.localScale = new Vector3(scale, scale, 1);
 
             // Same per-slice spread for the second group; count2 and count3 are 0 outside steps 3
             // and 4, so these loops are skipped there.
@@ -619,8 +619,8 @@ public class GameScene : SceneClass {
             GameObject obj = MakeCell();
             obj.transform.parent = trGrid.transform;
 
-            float num = UnityEngine.Random.Range(0.5f, 1);
-            obj.transform.localScale = new Vector3(num, num, 1);
+            float scale = UnityEngine.Random.Range(0.5f, 1);
+            obj.transform.localScale = new Vector3(scale, scale, 1);
 
             float diff = (v4Range3.y - v4Range3.x) / count3;
             float range1 = i == 0 ? v4Range3.x : v4Range3.x + diff * i;
